@@ -44,8 +44,10 @@ public class ParkAtPickUp : MonoBehaviour
                 if (GameManager.PresentLevel == 2 || GameManager.PresentLevel == 4 || GameManager.PresentLevel == 6)
                 {
                     // Time builds up only while both ends are inside. Leaving keeps the total
-                    // instead of resetting it.
-                    IntervalPeriod = IntervalPeriod + Time.deltaTime;
+                    // instead of resetting it. Stay comes once for each marker every step, so
+                    // only the front's call counts the step.
+                    if (Cold.gameObject.name == "BusFront(Clone)")
+                        IntervalPeriod = IntervalPeriod + Time.deltaTime;
                     parkingSetup.SetActive(true);
                     // Elapsed time over 10 seconds, so 5 s gives 0.5.
                     Bar.fillAmount = (1 * IntervalPeriod) / CompPeriod;
