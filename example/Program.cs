@@ -7,6 +7,8 @@ using UnityEngine.UI;
 
 CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 Scenes.Start(int.Parse(args[0]), int.Parse(args[1]));
+// The first frame is drawn before the player can act.
+SceneLoop.Frame();
 string line;
 while ((line = Console.ReadLine()) != null)
 {

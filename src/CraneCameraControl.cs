@@ -29,6 +29,7 @@ public class CraneCameraControl : MonoBehaviour
 		if (islevelFial)
 			return;
 		angle += Input.GetAxis("Mouse X") * swipeSpeed;
+		// CameraFollow hangs the camera on the bus's anchors; the swipe view moves it freely.
 		transform.parent = null;
 		transform.position = Player1.position + Quaternion.Euler(0, angle, 0) * new Vector3(0, height, -distance);
 		transform.LookAt(Player1);
