@@ -90,7 +90,8 @@ public class GameManager : MonoBehaviour
 
 
 	// Each price label i pairs with productIds[i], and it shows "BUY" until a string is saved
-	// under that product id.
+	// under that product id. With no ads manager there are no product ids, so the labels stay as set.
+	if(AdsManager.Instance)
 	for (int i = 0; i < Pricetexts.Length; i++)
 	{
 	                 Pricetexts[i].text = PlayerPrefs.GetString(AdsManager.Instance.productIds[i].id, "BUY");
