@@ -39,7 +39,7 @@ public class CamForTS : MonoBehaviour
     {
         Is_Sart = true;
         // pos must be a valid index into Truck_CamPos.
-        camPos = camPos = Truck_CamPos[pos];
+        camPos = Truck_CamPos[pos];
 
     }
 
@@ -49,10 +49,10 @@ public class CamForTS : MonoBehaviour
 
         // At 60 fps t is about 0.033, so each frame covers about 3% of the remaining gap. Lerp
         // clamps t at 1.
-        transform.transform.position = Vector3.Lerp(transform.position,
+        transform.position = Vector3.Lerp(transform.position,
             new Vector3(camPos.transform.position.x + .5f, camPos.transform.position.y, camPos.transform.position.z), Time.deltaTime * 2);
 
-        transform.transform.rotation = Quaternion.Lerp(transform.rotation, camPos.transform.rotation,
+        transform.rotation = Quaternion.Lerp(transform.rotation, camPos.transform.rotation,
              Time.deltaTime * 2);
 
     }

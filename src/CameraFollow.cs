@@ -107,7 +107,7 @@ public class CameraFollow : MonoBehaviour
 
         if (camviewvalue == 2)
         {
-            transform.position = new Vector3(FrontCam.transform.position.x, FrontCam.transform.position.y, FrontCam.transform.position.z);
+            transform.position = FrontCam.transform.position;
             transform.rotation = FrontCam.transform.rotation;
             transform.parent = FrontCam.transform;
         }

@@ -219,7 +219,7 @@ public class GameManager : MonoBehaviour
 		}
 		if(PlayGameServicesHandler.Instance)
 		{
-			PlayGameServicesHandler.Instance.PushScoreToLeaderBoard(long.Parse(TOTALSCORE.ToString()), null);
+			PlayGameServicesHandler.Instance.PushScoreToLeaderBoard(TOTALSCORE, null);
 		}
 		CheckAch_Unlock ();
 	}

@@ -65,7 +65,7 @@ public class LevelOneHelpManager : MonoBehaviour {
 		// steps then reuse that counter.
 		if (count == 3) 
 		{
-			Debug.Log (string.Empty + count);
+			Debug.Log (count);
 			// Without oncompletetarget, iTween would send the callback to HandImage instead of
 			// this component.
 			iTween.MoveTo (HandImage.gameObject, iTween.Hash ("x", -300, "y", 100, "time", 0.5f, "delay", 0.2, "islocal", true, "easetype", iTween.EaseType.easeInCubic, "oncomplete", "SwipeRight", "oncompletetarget", this.gameObject));

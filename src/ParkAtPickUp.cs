@@ -50,7 +50,7 @@ public class ParkAtPickUp : MonoBehaviour
                         IntervalPeriod = IntervalPeriod + Time.deltaTime;
                     parkingSetup.SetActive(true);
                     // Elapsed time over 10 seconds, so 5 s gives 0.5.
-                    Bar.fillAmount = (1 * IntervalPeriod) / CompPeriod;
+                    Bar.fillAmount = IntervalPeriod / CompPeriod;
                     if (IntervalPeriod >= CompPeriod && !StaticVariables.Is_LevelFailed)
                     {
                         ParkCheck();
