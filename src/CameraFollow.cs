@@ -93,7 +93,6 @@ public class CameraFollow : MonoBehaviour
 
         if (camviewvalue == 1)
         {
-            Vector3 CharPos = CamCentre.transform.position;
             // In FixedUpdate, deltaTime is the fixed step, so 10 * 0.02 moves 20% of the gap each
             // step.
             Campos.transform.position = Vector3.Lerp(Campos.transform.position, CubeCamara.transform.position, 10 * Time.deltaTime);
@@ -113,7 +112,6 @@ public class CameraFollow : MonoBehaviour
         }
         if (camviewvalue == 3)
         {
-            Vector3 CharPos = Player1.transform.position;
             Campos.transform.position = Vector3.Lerp(CubeCamara.transform.position, Campos.transform.position, 3 * Time.deltaTime);
             transform.position = Vector3.Lerp(transform.position, new Vector3(Campos.transform.position.x, Campos.transform.position.y + 40, Campos.transform.position.z - 3), 3 * Time.deltaTime);
             transform.LookAt(FrontCam.transform);

@@ -195,10 +195,9 @@ public class GameManager : MonoBehaviour
 			LevelComplete_UI.SetActive (true);
 			BlackBg.SetActive (true);
 
-			int currentLvl = PresentLevel;
 			// Only winning the highest unlocked level opens the next one. With 4 unlocked, winning
 			// level 4 stores 5, and replaying level 2 leaves 4.
-			if (currentLvl >= PlayerPrefs.GetInt(StaticVariables.prefs_Lvls))
+			if (PresentLevel >= PlayerPrefs.GetInt(StaticVariables.prefs_Lvls))
 			{
 				int new_levelSelected =  PlayerPrefs.GetInt(StaticVariables.prefs_Lvls) + 1;
 				PlayerPrefs.SetInt (StaticVariables.prefs_Lvls, new_levelSelected);
