@@ -48,7 +48,7 @@ public class CameraFollow : MonoBehaviour
         Door_Camara = GameObject.Find("DOORCAM");
 
         GameM = GameObject.Find("GameManager");
-        Gates = GameObject.FindGameObjectWithTag("GATE").gameObject;
+        Gates = GameObject.FindGameObjectWithTag("GATE");
         // Detached so Campos moves only by the lerp below, not with its former parent.
         Campos.transform.parent = null;
 		
@@ -121,7 +121,7 @@ public class CameraFollow : MonoBehaviour
         {
             transform.position = Vector3.Lerp(transform.position, Door_Camara.transform.position, 2 * Time.deltaTime);
             transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, transform.position.y, transform.position.z), 3 * Time.deltaTime);
-            transform.LookAt(Gates.gameObject.transform);
+            transform.LookAt(Gates.transform);
             // Unparented so the gate view stays put in world space instead of riding the vehicle.
             transform.parent = null;
             print("camviewVal:" + camviewvalue);

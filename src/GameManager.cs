@@ -165,7 +165,7 @@ public class GameManager : MonoBehaviour
 
 			if (StaticVariables.my_busSelected == i + 1) 
 			{
-				MyBus = Bus [i].gameObject;
+				MyBus = Bus [i];
 				MyBus.SetActive (true);
 				Debug.Log ("MyBus:: " + i);
 			}

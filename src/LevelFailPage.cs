@@ -17,7 +17,7 @@ public class LevelFailPage : MonoBehaviour {
     {
         Matter.text = failText[Random.Range(0, failText.Length)];
         // The pulse starts after 2 seconds and then keeps ping-ponging.
-        iTween.PunchScale(UnlockLevels_Btn.gameObject, iTween.Hash("x", 0.1,
+        iTween.PunchScale(UnlockLevels_Btn, iTween.Hash("x", 0.1,
                                                                     "y", 0.1,
                                                                     "time", 0.5,
                                                                     "delay", 2,

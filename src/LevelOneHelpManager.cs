@@ -28,7 +28,7 @@ public class LevelOneHelpManager : MonoBehaviour {
 		
 		Matter.text = "Tap to change the view";
 		
-		iTween.PunchScale(HandImage.gameObject, iTween.Hash("x", 0.1,
+		iTween.PunchScale(HandImage, iTween.Hash("x", 0.1,
 		                                                     "y", 0.1,
 		                                                     "time", 0.5,
 		                                                     "delay", 1,
@@ -47,7 +47,7 @@ public class LevelOneHelpManager : MonoBehaviour {
 		cameraBtn.SetActive (true);
 		for (int i = 0; i < controlsBtn.Length; i++)
 		{
-			controlsBtn[i].gameObject.SetActive(true);
+			controlsBtn[i].SetActive(true);
 			// The controls are shown but cannot be tapped until Active_HelpPage turns their
 			// raycasts back on.
 			controlsBtn [i].GetComponent<Image> ().raycastTarget = false;
@@ -68,7 +68,7 @@ public class LevelOneHelpManager : MonoBehaviour {
 			Debug.Log (count);
 			// Without oncompletetarget, iTween would send the callback to HandImage instead of
 			// this component.
-			iTween.MoveTo (HandImage.gameObject, iTween.Hash ("x", -300, "y", 100, "time", 0.5f, "delay", 0.2, "islocal", true, "easetype", iTween.EaseType.easeInCubic, "oncomplete", "SwipeRight", "oncompletetarget", this.gameObject));
+			iTween.MoveTo (HandImage, iTween.Hash ("x", -300, "y", 100, "time", 0.5f, "delay", 0.2, "islocal", true, "easetype", iTween.EaseType.easeInCubic, "oncomplete", "SwipeRight", "oncompletetarget", this.gameObject));
 			
 			count = 0;
 		}
@@ -80,7 +80,7 @@ public class LevelOneHelpManager : MonoBehaviour {
 		Matter.text = "Swipe to Rotate view";
 		// A time of 0 moves the text at once.
 		iTween.MoveTo (Matter.gameObject, iTween.Hash ("x", 30, "y", 200, "time", 0f, "delay", 0, "islocal", true, "easeType", iTween.EaseType.linear));
-		iTween.MoveTo (HandImage.gameObject, iTween.Hash ("x", 400, "y", 100, "time", 0.5f, "delay", 0.5, "islocal", true, "easeType", iTween.EaseType.easeInSine, "oncomplete", "SwipeLeft", "oncompletetarget", this.gameObject));
+		iTween.MoveTo (HandImage, iTween.Hash ("x", 400, "y", 100, "time", 0.5f, "delay", 0.5, "islocal", true, "easeType", iTween.EaseType.easeInSine, "oncomplete", "SwipeLeft", "oncompletetarget", this.gameObject));
 	}
 	
 	void SwipeLeft()
@@ -90,11 +90,11 @@ public class LevelOneHelpManager : MonoBehaviour {
 		// sweep, and count 3 ends the tutorial.
 		if (count <= 2) 
 		{
-			iTween.MoveTo (HandImage.gameObject, iTween.Hash ("x", -300, "y", 100, "time", 0f, "delay", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInCubic, "oncomplete", "SwipeRight", "oncompletetarget", this.gameObject));
+			iTween.MoveTo (HandImage, iTween.Hash ("x", -300, "y", 100, "time", 0f, "delay", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInCubic, "oncomplete", "SwipeRight", "oncompletetarget", this.gameObject));
 		}
 		else
 		{
-			iTween.MoveTo (HandImage.gameObject, iTween.Hash ("x", -300, "y", 100, "time", 0f, "delay", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInCubic, "oncomplete", "Active_HelpPage", "oncompletetarget", this.gameObject));
+			iTween.MoveTo (HandImage, iTween.Hash ("x", -300, "y", 100, "time", 0f, "delay", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInCubic, "oncomplete", "Active_HelpPage", "oncompletetarget", this.gameObject));
 			count = 0;
 		}
 		
@@ -108,7 +108,7 @@ public class LevelOneHelpManager : MonoBehaviour {
 		for (int i = 0; i < controlsBtn.Length; i++)
 		{
 			controlsBtn [i].GetComponent<Image> ().raycastTarget = true;
-			controlsBtn[i].gameObject.SetActive(true);
+			controlsBtn[i].SetActive(true);
 
 		}
 		HelpSteer.enabled = true;

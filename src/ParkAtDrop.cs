@@ -13,7 +13,7 @@ public class ParkAtDrop : MonoBehaviour
     public void Start()
     {
 
-        myBus = GameObject.FindGameObjectWithTag("Vehicle").gameObject.GetComponent<Rigidbody>();
+        myBus = GameObject.FindGameObjectWithTag("Vehicle").GetComponent<Rigidbody>();
     }
 
     bool BusFront = false;

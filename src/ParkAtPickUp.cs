@@ -13,11 +13,11 @@ public class ParkAtPickUp : MonoBehaviour
 
     public void Start()
     {
-        parkingSetup = GameObject.FindGameObjectWithTag("Bar").gameObject;
+        parkingSetup = GameObject.FindGameObjectWithTag("Bar");
         // The second Image under the "Bar" object is the fill. Fewer than two Images throws here.
         Bar = parkingSetup.GetComponentsInChildren<Image>()[1];
         parkingSetup.SetActive(false);
-        myBus = GameObject.FindGameObjectWithTag("Vehicle").gameObject.GetComponent<Rigidbody>();
+        myBus = GameObject.FindGameObjectWithTag("Vehicle").GetComponent<Rigidbody>();
         Barrigate.SetActive(true);
     }
 
