@@ -11,7 +11,7 @@ public class CamForTS : MonoBehaviour
 
     GameObject camPos;
 
-    bool Is_Sart;
+    bool Is_Start;
     public static int clickCount;
     void Awake()
     {
@@ -37,7 +37,7 @@ public class CamForTS : MonoBehaviour
 
     public void At_FirstTruck(int pos)
     {
-        Is_Sart = true;
+        Is_Start = true;
         // pos must be a valid index into Truck_CamPos.
         camPos = Truck_CamPos[pos];
 

@@ -263,13 +263,13 @@ public class GameManager : MonoBehaviour
 	{
 		// Each character of the saved bus string marks one bus, and '1' at positions 1 to 4
 		// unlocks that bus's achievement.
-		char[] my_arr = PlayerPrefs.GetString (StaticVariables.TotalUnlocked_Bus).ToCharArray ();
+		char[] unlockedBuses = PlayerPrefs.GetString (StaticVariables.TotalUnlocked_Bus).ToCharArray ();
 		
 		if (PlayerPrefs.GetInt (StaticVariables.prefs_Lvls) >= 2) {
 			PlayGameServicesHandler.Instance.UnlockAchievement(0);
 		}
 		
-		if (my_arr [1] == '1') {
+		if (unlockedBuses [1] == '1') {
 			PlayGameServicesHandler.Instance.UnlockAchievement(1);
 		}
 		
@@ -293,7 +293,7 @@ public class GameManager : MonoBehaviour
 			PlayGameServicesHandler.Instance.UnlockAchievement(5);
 		}
 		
-		if (my_arr [2] == '1') {
+		if (unlockedBuses [2] == '1') {
 			PlayGameServicesHandler.Instance.UnlockAchievement(6);
 		}
 		
@@ -302,11 +302,11 @@ public class GameManager : MonoBehaviour
 			PlayGameServicesHandler.Instance.UnlockAchievement(7);
 		}
 		
-		if (my_arr [3] == '1') {
+		if (unlockedBuses [3] == '1') {
 			PlayGameServicesHandler.Instance.UnlockAchievement(8);
 		}
 		
-		if (my_arr [4] == '1') {
+		if (unlockedBuses [4] == '1') {
 			PlayGameServicesHandler.Instance.UnlockAchievement(9);
 		}
 	}

@@ -25,15 +25,15 @@ public class ParkAtDrop : MonoBehaviour
     /// Each flag tracks one end of the bus by its spawned clone name. Both ends must be inside to
     /// count as parked.
     /// </summary>
-    void OnTriggerEnter(Collider Cold)
+    void OnTriggerEnter(Collider other)
     {
-        print("Parking Area.........." + Cold.gameObject.name);
-                if (Cold.gameObject.name == "BusFront(Clone)")
+        print("Parking Area.........." + other.gameObject.name);
+                if (other.gameObject.name == "BusFront(Clone)")
                 {
                     BusFront = true;
                     Debug.Log("BusFront");
                 }
-                if (Cold.gameObject.name == "BusBack(Clone)")
+                if (other.gameObject.name == "BusBack(Clone)")
                 {
                     BusBack = true;
                     Debug.Log("BusBack");
@@ -49,15 +49,15 @@ public class ParkAtDrop : MonoBehaviour
                 }
      
     }
-    void OnTriggerExit(Collider Cold)
+    void OnTriggerExit(Collider other)
     {
       
-        if (Cold.gameObject.name == "BusBack(Clone)")
+        if (other.gameObject.name == "BusBack(Clone)")
         {
             BusBack = false;
             Debug.Log("Back Exit");
         }
-        if (Cold.gameObject.name == "BusFront(Clone)")
+        if (other.gameObject.name == "BusFront(Clone)")
         {
             BusFront = false;
             Debug.Log("Back Exit");

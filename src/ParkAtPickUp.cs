@@ -24,14 +24,14 @@ public class ParkAtPickUp : MonoBehaviour
     bool BusFront = false;
     bool BusBack = false;
 
-    void OnTriggerStay(Collider Cold)
+    void OnTriggerStay(Collider other)
     {
-            if (Cold.gameObject.name == "BusBack(Clone)")
+            if (other.gameObject.name == "BusBack(Clone)")
             {
                 BusBack = true;
                 Debug.Log("BusBack");
             }
-            if (Cold.gameObject.name == "BusFront(Clone)")
+            if (other.gameObject.name == "BusFront(Clone)")
             {
                 BusFront = true;
                 Debug.Log("BusFront");
@@ -46,7 +46,7 @@ public class ParkAtPickUp : MonoBehaviour
                     // Time builds up only while both ends are inside. Leaving keeps the total
                     // instead of resetting it. Stay comes once for each marker every step, so
                     // only the front's call counts the step.
-                    if (Cold.gameObject.name == "BusFront(Clone)")
+                    if (other.gameObject.name == "BusFront(Clone)")
                         IntervalPeriod = IntervalPeriod + Time.deltaTime;
                     parkingSetup.SetActive(true);
                     // Elapsed time over 10 seconds, so 5 s gives 0.5.
@@ -63,14 +63,14 @@ public class ParkAtPickUp : MonoBehaviour
             }
     }
 
-    void OnTriggerExit(Collider Cold)
+    void OnTriggerExit(Collider other)
     {
-        if (Cold.gameObject.name == "BusFront(Clone)")
+        if (other.gameObject.name == "BusFront(Clone)")
         {
             BusFront = false;
             Debug.Log("busFront Exit" + IntervalPeriod);
         }
-        if (Cold.gameObject.name == "BusBack(Clone)")
+        if (other.gameObject.name == "BusBack(Clone)")
         {
             BusBack = false;
             Debug.Log("busBack Exit" + IntervalPeriod);

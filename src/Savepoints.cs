@@ -15,9 +15,9 @@ public class Savepoints : MonoBehaviour
 		}
 	}
 
-	void OnTriggerEnter(Collider Cold)
+	void OnTriggerEnter(Collider other)
 	{
-		if (Cold.gameObject.name == "BusFront(Clone)")
+		if (other.gameObject.name == "BusFront(Clone)")
 		{
 			savepoint1 = true;
 			savePointObj1 = gameObject;
